@@ -37,10 +37,10 @@ namespace FPDServer
                 System.Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
                 _timersms.Elapsed += __timerfpd_Elapsed;
-                _timersms.Enabled = true;
                 // The interval is in milliseconds; a missing or non-numeric value throws here and
                 // is only logged, leaving the service running without its timer.
                 _timersms.Interval = Convert.ToInt64(INI.Read("FPD", "intervalemp"));
+                _timersms.Enabled = true;
                 _timersms.Start();
 
                 // The thread is created but not started, so the first Elapsed handler sees IsAlive
@@ -101,6 +101,7 @@ namespace FPDServer
 
         protected override void OnStop()
         {
+            _timersms.Stop();
             if (_thread != null)
             {
                 _thread.Abort();

@@ -1,4 +1,4 @@
-// Stand-in for the fingerprint device's SDK: the device at ip:port is the folder device/<ip>_<port>.
+// Stand-in for the fingerprint device's SDK: the device is the folder device/<ip>_<port>.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +19,6 @@ namespace zkemkeeper
 
         public void Disconnect()
         {
-            _dir = null;
         }
 
         string[] Lines(string name)

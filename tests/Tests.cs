@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using FPDLib;
 using FPDServer;
@@ -24,9 +23,12 @@ public class Tests : Service1
     {
         OnStart(null);
         Thread.Sleep(2000);
-        ((System.Timers.Timer)typeof(Service1).GetField("_timersms", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this)).Stop();
         OnStop();
         Assert.Matches("(?s)started.*2 employees uploaded.*Stoped", File.ReadAllText("data/log.txt"));
+        File.WriteAllText("data/config.ini", "[FPD]");
+        OnStart(null);
+        Thread.Sleep(500);
+        Assert.DoesNotMatch("(?s)Stoped.*Upload", File.ReadAllText("data/log.txt"));
     }
 
     [Fact]
