@@ -17,7 +17,7 @@ namespace FPDServer
 
         Thread _threadatten;
         // Create timer classes.
-        System.Timers.Timer _timersms = new System.Timers.Timer();
+        System.Timers.Timer _timerfpd = new System.Timers.Timer();
         System.Timers.Timer _timeratten = new System.Timers.Timer();
 
         private IContainer components = null;
@@ -36,12 +36,12 @@ namespace FPDServer
                 // system folder a service starts in.
                 System.Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
-                _timersms.Elapsed += __timerfpd_Elapsed;
+                _timerfpd.Elapsed += _timerfpd_Elapsed;
                 // The interval is in milliseconds; a missing or non-numeric value throws here and
                 // is only logged, leaving the service running without its timer.
-                _timersms.Interval = Convert.ToInt64(INI.Read("FPD", "intervalemp"));
-                _timersms.Enabled = true;
-                _timersms.Start();
+                _timerfpd.Interval = Convert.ToInt64(INI.Read("FPD", "intervalemp"));
+                _timerfpd.Enabled = true;
+                _timerfpd.Start();
 
                 // The thread is created but not started, so the first Elapsed handler sees IsAlive
                 // false and starts a fresh run instead of dereferencing null.
@@ -55,7 +55,7 @@ namespace FPDServer
             }
         }
 
-        private void __timerfpd_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void _timerfpd_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             // Skips this tick while the previous run is still working, so employee and attendance
             // syncs never overlap.
@@ -101,7 +101,7 @@ namespace FPDServer
 
         protected override void OnStop()
         {
-            _timersms.Stop();
+            _timerfpd.Stop();
             if (_thread != null)
             {
                 _thread.Abort();
