@@ -11,9 +11,9 @@ namespace zkemkeeper
         string _dir;
         Queue<string> _logs;
 
-        public bool Connect_Net(string IPAdd, int Portl)
+        public bool Connect_Net(string ip, int port)
         {
-            _dir = "device/" + IPAdd + "_" + Portl + "/";
+            _dir = "device/" + ip + "_" + port + "/";
             return Directory.Exists(_dir);
         }
 
